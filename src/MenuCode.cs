@@ -89,6 +89,60 @@ public partial class MenuCode : MonoBehaviour {
 
 
 	//----------
+	// ステータス表示（data_clear: 0 ロック、1 オープン、2 クリア）
+	//----------
+	public virtual void  setStatus (){
+		int i;
+
+		for(i = 0; i < 50; i++){
+			int stage = i;
+
+			objectCellBase[i] = Instantiate(prefabCellBase) as GameObject;
+			objectCellBase[i].transform.localPosition = new Vector3((i % 5) * 1.2f - 2.4f, 4.0f - (i / 5) * 1.2f, 0);
+			((TextMesh)objectCellBase[i].transform.FindChild("anim/base/text").GetComponent(typeof(TextMesh))).text = "" + (i + 1);
+			objectCellBase[i].transform.FindChild("anim/base/lock").gameObject.SetActive(MainProcessCode.data_clear[i] == 0);
+			objectCellBase[i].transform.FindChild("anim/base/open").gameObject.SetActive(MainProcessCode.data_clear[i] == 1);
+			objectCellBase[i].transform.FindChild("anim/base/clear").gameObject.SetActive(MainProcessCode.data_clear[i] == 2);
+			((Button)objectCellBase[i].GetComponent(typeof(Button))).onClick.AddListener(() => { MainProcessCode.ui_button_input_status = stage; });
+		}
+	}
+
+
+	//----------
+	// プロセス
+	//----------
+	public virtual void  process (){
+		int i;
+
+		// At each tick of the counter the new mark of the open stages blinks.
+		counter_timer -= Time.deltaTime;
+		if(counter_timer <= 0){
+			counter_timer = 0.2f;
+			counter++;
+			for(i = 0; i < 50; i++){
+				objectCellBase[i].transform.FindChild("anim/base/new").gameObject.SetActive(MainProcessCode.data_clear[i] == 1 && counter % 2 == 1);
+			}
+		}
+
+		if(mainProcessCode.checkInput(20000017)){
+			SoundCode.playSE(0, true);
+
+			mainProcessCode.setChangeState(2000, 0);
+		}
+
+		// A picked stage is played unless it is locked.
+		i = mainProcessCode.checkUIButtonInput();
+		if(i != -1 && MainProcessCode.data_clear[i] != 0){
+			SoundCode.playSE(0, true);
+
+			MainProcessCode.stage_selected = i;
+			mainProcessCode.firebasePlayStage(i + 1);
+			mainProcessCode.setChangeState(5000, 0);
+		}
+	}
+
+
+	//----------
 	// メイン
 	//----------
 	public virtual void  Main (){
