@@ -12,15 +12,10 @@ public class IntroCode : MonoBehaviour {
 	
 	// Use this for initialization
 	public void Start () {
-		mainProcessCode			= (MainProcessCode)GameObject.Find ("System/" + "MainProcessCode" ).GetComponent(typeof(MainProcessCode));
+		mainProcessCode			= (MainProcessCode)GameObject.Find ("System/MainProcessCode" ).GetComponent(typeof(MainProcessCode));
 	}
 	
 	public void init () {
-		bool				tmp_bool;
-		int					i;
-		
-		tmp_bool			= true;
-		
 		mainProcessCode.destroyAll();
 		
 		MainProcessCode.main_state		= 2000;
@@ -34,13 +29,13 @@ public class IntroCode : MonoBehaviour {
 		setStatus();
 		
 		// Only the flag decides whether the review prompt is shown; init does not change it.
-		if( MainProcessCode.show_review == tmp_bool ) {
+		if( MainProcessCode.show_review ) {
 			mainProcessCode.showReview( true );
 		}
 		
 		// Music is started only when checkBGM reports it is not already playing, so returning to
 		// the title keeps a running track instead of restarting it.
-		if( SoundCode.checkBGM() != tmp_bool ) {
+		if( !SoundCode.checkBGM() ) {
 			SoundCode.playBGM( 0, true );
 		}
 	}
@@ -69,24 +64,19 @@ public class IntroCode : MonoBehaviour {
 	}
 	
 	public void process() {
-		bool				tmp_bool;
-		int					i;
-		
-		tmp_bool			= true;
-		
-		if( mainProcessCode.checkInput( 20000003 ) == tmp_bool ) {
+		if( mainProcessCode.checkInput( 20000003 ) ) {
 			SoundCode.playSE( 0, true );
 			
 			mainProcessCode.setChangeState( 3000, 0 );
 		}
 		
-		if( mainProcessCode.checkInput( 20000000 ) == tmp_bool ) {
+		if( mainProcessCode.checkInput( 20000000 ) ) {
 			SoundCode.playSE( 0, true );
 			
 			mainProcessCode.reviewCall();
 		}
 		
-		if( mainProcessCode.checkInput( 20000001 ) == tmp_bool ) {
+		if( mainProcessCode.checkInput( 20000001 ) ) {
 			MainProcessCode.data_volume	= 0;
 			
 			SoundCode.setBGMVolume( MainProcessCode.data_volume );
@@ -99,7 +89,7 @@ public class IntroCode : MonoBehaviour {
 			SoundCode.playSE( 0, true );
 		}
 		
-		if( mainProcessCode.checkInput( 20000002 ) == tmp_bool ) {
+		if( mainProcessCode.checkInput( 20000002 ) ) {
 			MainProcessCode.data_volume	= 1.0f;
 			
 			SoundCode.setBGMVolume( MainProcessCode.data_volume );
@@ -111,7 +101,7 @@ public class IntroCode : MonoBehaviour {
 		}
 		
 		
-		if( mainProcessCode.checkInput( 3000 ) == tmp_bool ) {
+		if( mainProcessCode.checkInput( 3000 ) ) {
 			intro_count++;
 			Debug.Log( intro_count );
 			// The count is never reset here, so the test data is written only on press 100, not on
