@@ -161,16 +161,10 @@ public class MissCode : MonoBehaviour {
 	// プロセス
 	//----------
 	public virtual void  process (){
-		// bb is always true, so each "bb == checkInput(...)" test simply asks whether that input
-		// fired.
-		bool bb = true;
-
-
-
 		if(popupShow){
 
 			// Both inputs dismiss this popup and feed the ad countdown.
-			if(bb == mainProcessCode.checkInput(20000004) || bb == mainProcessCode.checkInput(20000005)){
+			if(mainProcessCode.checkInput(20000004) || mainProcessCode.checkInput(20000005)){
 				SoundCode.playSE(0, true);
 				popupShow = false;
 				mainProcessCode.setAnimation((Animation)objectMissBase.transform.FindChild("popupShow/anim").GetComponent(typeof(Animation)), "popup_moment_out");
@@ -188,7 +182,7 @@ public class MissCode : MonoBehaviour {
 
 			// Yes begins the questionnaire. Its count and selection are reset, so each run starts
 			// at question 1/QA_USE_MAX.
-			if(bb == mainProcessCode.checkInput(20000015)){
+			if(mainProcessCode.checkInput(20000015)){
 				SoundCode.playSE(0, true);
 				popupAnswerCheck = false;
 				mainProcessCode.setAnimation((Animation)objectMissBase.transform.FindChild("popupAnswerCheck/anim").GetComponent(typeof(Animation)), "popup_out");
@@ -204,7 +198,7 @@ public class MissCode : MonoBehaviour {
 				mainProcessCode.showRectangle(0, 0, 1);
 			}
 
-			if(bb == mainProcessCode.checkInput(20000005)){
+			if(mainProcessCode.checkInput(20000005)){
 				SoundCode.playSE(0, true);
 				popupAnswerCheck = false;
 				mainProcessCode.setAnimation((Animation)objectMissBase.transform.FindChild("popupAnswerCheck/anim").GetComponent(typeof(Animation)), "popup_out");
@@ -214,7 +208,7 @@ public class MissCode : MonoBehaviour {
 
 			// Yes and no follow the same path and differ only in qa_select, which the next popup
 			// uses to echo the answer back.
-			if(bb == mainProcessCode.checkInput(20000015)){
+			if(mainProcessCode.checkInput(20000015)){
 				SoundCode.playSE(2, true);
 				qa_count++;
 				qa_select = 0;
@@ -228,7 +222,7 @@ public class MissCode : MonoBehaviour {
 				mainProcessCode.showRectangle(2, DataCode.TRAP_TIME1, 1);
 			}
 
-			if(bb == mainProcessCode.checkInput(20000016)){
+			if(mainProcessCode.checkInput(20000016)){
 				SoundCode.playSE(2, true);
 				qa_count++;
 				qa_select = 1;
@@ -244,7 +238,7 @@ public class MissCode : MonoBehaviour {
 		}else if(popupQANext){
 
 			// This popup can close through either of two inputs.
-			if((bb == mainProcessCode.checkInput(20000013)) || mainProcessCode.checkInput(20000020)){
+			if(mainProcessCode.checkInput(20000013) || mainProcessCode.checkInput(20000020)){
 				// Once the last answer is in, leave for state 7000. Otherwise load another random
 				// question and show popupQA again.
 				if(qa_count >= DataCode.QA_USE_MAX){
@@ -267,20 +261,20 @@ public class MissCode : MonoBehaviour {
 		}else{
 
 			// The base-screen buttons are handled only when no popup flag is set.
-			if(bb == mainProcessCode.checkInput(20000017)){
+			if(mainProcessCode.checkInput(20000017)){
 				SoundCode.playSE(0, true);
 
 				mainProcessCode.hideRectangle();
 				mainProcessCode.setChangeState(2000, 0);
 			}
 
-			if(bb == mainProcessCode.checkInput(20000006)){
+			if(mainProcessCode.checkInput(20000006)){
 				SoundCode.playSE(0, true);
 
 				mainProcessCode.shareCall(1, MainProcessCode.stage_selected);
 			}
 
-			if(bb == mainProcessCode.checkInput(20000010)){
+			if(mainProcessCode.checkInput(20000010)){
 				SoundCode.playSE(0, true);
 
 				mainProcessCode.hideRectangle();
@@ -289,7 +283,7 @@ public class MissCode : MonoBehaviour {
 				mainProcessCode.setChangeState(5000, 0);
 			}
 
-			if(bb == mainProcessCode.checkInput(20000012)){
+			if(mainProcessCode.checkInput(20000012)){
 				SoundCode.playSE(0, true);
 				popupAnswerCheck = true;
 				mainProcessCode.setAnimation((Animation)objectMissBase.transform.FindChild("popupAnswerCheck/anim").GetComponent(typeof(Animation)), "popup_in");

@@ -84,13 +84,12 @@ public class PlayCode : MonoBehaviour {
 	// プロセス
 	//----------
 	public virtual void  process (){
-		bool bb = true;
 		int i;
 		int result = MainProcessCode.RESULT_NULL;
 
 		// The three answer buttons, 20000007 to 20000009, are judged against the stage's data.
 		for(i = 0; i < 3; i++){
-			if(bb == mainProcessCode.checkInput(20000007 + i)){
+			if(mainProcessCode.checkInput(20000007 + i)){
 				result = (i == DataCode.getData_ANSWER(MainProcessCode.stage_selected)) ? MainProcessCode.RESULT_SUCCESS : MainProcessCode.RESULT_MISS;
 			}
 		}
@@ -103,7 +102,7 @@ public class PlayCode : MonoBehaviour {
 			mainProcessCode.setChangeState(6000, 0);
 		}
 
-		if(bb == mainProcessCode.checkInput(20000006)){
+		if(mainProcessCode.checkInput(20000006)){
 			SoundCode.playSE(0, true);
 
 			mainProcessCode.shareCall(0, MainProcessCode.stage_selected);
@@ -111,7 +110,7 @@ public class PlayCode : MonoBehaviour {
 
 		// A hint opened before shows at once. Else the review prompt opens it while the game is not
 		// reviewed, and the movie ad's reward once it is; the sound is off while the movie plays.
-		if(bb == mainProcessCode.checkInput(20000011)){
+		if(mainProcessCode.checkInput(20000011)){
 			SoundCode.playSE(0, true);
 
 			if(MainProcessCode.data_hint[MainProcessCode.stage_selected] == 1){
@@ -127,7 +126,7 @@ public class PlayCode : MonoBehaviour {
 			}
 		}
 
-		if(bb == mainProcessCode.checkInput(20000014)){
+		if(mainProcessCode.checkInput(20000014)){
 			SoundCode.playSE(0, true);
 
 			mainProcessCode.setChangeState(3000, 0);

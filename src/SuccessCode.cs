@@ -81,16 +81,15 @@ public class SuccessCode : MonoBehaviour {
 	// プロセス
 	//----------
 	public virtual void  process (){
-		bool bb = true;
 
-		if(bb == mainProcessCode.checkInput(20000006)){
+		if(mainProcessCode.checkInput(20000006)){
 			SoundCode.playSE(0, true);
 
 			mainProcessCode.shareCall(2, MainProcessCode.stage_selected);
 		}
 
 		// The last stage has no next one.
-		if(bb == mainProcessCode.checkInput(20000018) && MainProcessCode.stage_selected + 1 < 50){
+		if(mainProcessCode.checkInput(20000018) && MainProcessCode.stage_selected + 1 < 50){
 			SoundCode.playSE(0, true);
 
 			MainProcessCode.stage_selected++;
@@ -99,7 +98,7 @@ public class SuccessCode : MonoBehaviour {
 		}
 
 		// Back at the title, the review prompt shows while the game is not reviewed.
-		if(bb == mainProcessCode.checkInput(20000017)){
+		if(mainProcessCode.checkInput(20000017)){
 			SoundCode.playSE(0, true);
 
 			if(MainProcessCode.data_is_review == 0){
