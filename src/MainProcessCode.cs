@@ -517,12 +517,7 @@ if(true == checkInput(20000019)) {
 	}
 	// アニメ中か？
 	public bool checkIsPlayAnimation(Animation anim, string anim_str) {
-		bool result = true;
-		bool r      = false;
-		if(result == anim.IsPlaying(anim_str)) {
-			r = true;
-		}
-		return r;
+		return anim.IsPlaying(anim_str);
 	}
 	// アニメON/OFF
 	public void enabledAnimation(Animation anim, string anim_str, bool flag) {
