@@ -826,7 +826,7 @@ if(true == checkInput(20000019)) {
 		}
 
 		// Resets to RECTANGLE_TYPE_NORMAL with no timer, even on iPad.
-		rectangle_type  = 0;
+		rectangle_type  = RECTANGLE_TYPE_NORMAL;
 		rectangle_timer = 0;
 	}
 

@@ -78,7 +78,7 @@ public class MissCode : MonoBehaviour {
 		popupShow = true;
 		mainProcessCode.setAnimation((Animation)objectMissBase.transform.FindChild("popupShow/anim").GetComponent(typeof(Animation)), "popup_moment_in");
 		mainProcessCode.initRectangle();
-		mainProcessCode.showRectangle(2, DataCode.TRAP_TIME0, 0);
+		mainProcessCode.showRectangle(MainProcessCode.RECTANGLE_TYPE_COUNT_TRAP, DataCode.TRAP_TIME0, 0);
 
 		setStatus();
 	}
@@ -168,7 +168,7 @@ public class MissCode : MonoBehaviour {
 				SoundCode.playSE(0, true);
 				popupShow = false;
 				mainProcessCode.setAnimation((Animation)objectMissBase.transform.FindChild("popupShow/anim").GetComponent(typeof(Animation)), "popup_moment_out");
-				mainProcessCode.showRectangle(0, 0,0);
+				mainProcessCode.showRectangle(MainProcessCode.RECTANGLE_TYPE_NORMAL, 0, 0);
 
 				// This countdown is shared through MainProcessCode. With INTERSTITIAL_COUNT0 at 3,
 				// an ad shows on every third dismissal, and the count then starts again.
@@ -195,14 +195,14 @@ public class MissCode : MonoBehaviour {
 				popupQA = true;
 				mainProcessCode.setAnimation((Animation)objectMissBase.transform.FindChild("popupQA/anim").GetComponent(typeof(Animation)), "popup_in");
 				mainProcessCode.initRectangle();
-				mainProcessCode.showRectangle(0, 0, 1);
+				mainProcessCode.showRectangle(MainProcessCode.RECTANGLE_TYPE_NORMAL, 0, 1);
 			}
 
 			if(mainProcessCode.checkInput(20000005)){
 				SoundCode.playSE(0, true);
 				popupAnswerCheck = false;
 				mainProcessCode.setAnimation((Animation)objectMissBase.transform.FindChild("popupAnswerCheck/anim").GetComponent(typeof(Animation)), "popup_out");
-				mainProcessCode.showRectangle(0, 0, 0);
+				mainProcessCode.showRectangle(MainProcessCode.RECTANGLE_TYPE_NORMAL, 0, 0);
 			}
 		}else if(popupQA){
 
@@ -219,7 +219,7 @@ public class MissCode : MonoBehaviour {
 				popupQANext = true;
 				mainProcessCode.setAnimation((Animation)objectMissBase.transform.FindChild("popupQANext/anim").GetComponent(typeof(Animation)), "popup_moment_in");
 				mainProcessCode.initRectangle();
-				mainProcessCode.showRectangle(2, DataCode.TRAP_TIME1, 1);
+				mainProcessCode.showRectangle(MainProcessCode.RECTANGLE_TYPE_COUNT_TRAP, DataCode.TRAP_TIME1, 1);
 			}
 
 			if(mainProcessCode.checkInput(20000016)){
@@ -233,7 +233,7 @@ public class MissCode : MonoBehaviour {
 				popupQANext = true;
 				mainProcessCode.setAnimation((Animation)objectMissBase.transform.FindChild("popupQANext/anim").GetComponent(typeof(Animation)), "popup_moment_in");
 				mainProcessCode.initRectangle();
-				mainProcessCode.showRectangle(2, DataCode.TRAP_TIME1, 1);
+				mainProcessCode.showRectangle(MainProcessCode.RECTANGLE_TYPE_COUNT_TRAP, DataCode.TRAP_TIME1, 1);
 			}
 		}else if(popupQANext){
 
@@ -255,7 +255,7 @@ public class MissCode : MonoBehaviour {
 					popupQA = true;
 					mainProcessCode.setAnimation((Animation)objectMissBase.transform.FindChild("popupQA/anim").GetComponent(typeof(Animation)), "popup_moment_in");
 					mainProcessCode.initRectangle();
-					mainProcessCode.showRectangle(0, 0, 1);
+					mainProcessCode.showRectangle(MainProcessCode.RECTANGLE_TYPE_NORMAL, 0, 1);
 				}
 			}
 		}else{
